@@ -38,9 +38,9 @@ public class CameraResize : MonoBehaviour
 
         if (resize)
         {
-            // Nothing changes before the first press. Lerp clamps t to 1, so with resizetime at 2
-            // the size jumps straight to originalSize.
-            Camera.main.orthographicSize = Mathf.Lerp(Camera.main.orthographicSize, originalSize, resizetime);
+            // Nothing changes before the first press. Each frame the size eases a step of
+            // resizetime * deltaTime toward originalSize.
+            Camera.main.orthographicSize = Mathf.Lerp(Camera.main.orthographicSize, originalSize, resizetime * Time.deltaTime);
             float scaleFactor = Camera.main.orthographicSize / normalSize * 2;
             bg.localScale = new Vector3(scaleFactor, scaleFactor, scaleFactor);
         }
