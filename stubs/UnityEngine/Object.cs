@@ -216,7 +216,8 @@ namespace UnityEngine
         // Builds a scene; Awake runs once every object of it exists.
         internal static void Build(Action build)
         {
-            foreach (GameObject g in objects.Where(g => !g.kept).ToArray())
+            // A kept object takes its children along.
+            foreach (GameObject g in objects.Where(g => !g.kept && g.transform.parentRef is null).ToArray())
                 Kill(g);
             waking = new List<Component>();
             build();
